@@ -235,7 +235,7 @@ namespace Util
 			if(letra_patente.Equals("HX"))
 				return "127";
 			if(letra_patente.Equals("EY"))
-				return "13 0";
+				return "130";
 			if(letra_patente.Equals("HY"))
 				return "133";
 			if(letra_patente.Equals("CZ"))

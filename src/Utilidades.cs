@@ -510,7 +510,7 @@ namespace Util
                 }
 
                 total = decimal.Round(total, redondeo);
-                promedio = decimal.Round((decimal)(total / (decimal)(celdas.Count)));
+                promedio = decimal.Round((decimal)(total / (decimal)(celdas.Count)), redondeo);
                 restar = decimal.Round(Math.Abs(restar), redondeo);
             }
             catch
