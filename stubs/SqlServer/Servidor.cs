@@ -70,21 +70,30 @@ namespace SqlServer
                     while ((mensaje = LeerMensaje(red, out tipo)) != null)
                     {
                         Respuesta r = new Respuesta();
-                        if (tipo == 0x12)
-                            r.Bytes(0, 0, 11, 0, 6, 1, 0, 17, 0, 1, 0xFF, 15, 0, 7, 0xD0, 0, 0, 2);
-                        else if (tipo == 0x10)
-                            Login(r);
-                        else if (tipo == 0x01)
+                        try
                         {
-                            int pos = BitConverter.ToInt32(mensaje, 0);
-                            motor.Ejecutar(Encoding.Unicode.GetString(mensaje, pos, mensaje.Length - pos), new Dictionary<string, object>(), r, false);
+                            if (tipo == 0x12)
+                                r.Bytes(0, 0, 11, 0, 6, 1, 0, 17, 0, 1, 0xFF, 15, 0, 7, 0xD0, 0, 0, 2);
+                            else if (tipo == 0x10)
+                                Login(r);
+                            else if (tipo == 0x01)
+                            {
+                                int pos = BitConverter.ToInt32(mensaje, 0);
+                                motor.Ejecutar(Encoding.Unicode.GetString(mensaje, pos, mensaje.Length - pos), new Dictionary<string, object>(), r, false);
+                            }
+                            else if (tipo == 0x03)
+                                Rpc(mensaje, r);
+                            else if (tipo == 0x06)
+                                r.Done(0xFD, 0x20, 0, 0);
+                            else
+                                return;
                         }
-                        else if (tipo == 0x03)
-                            Rpc(mensaje, r);
-                        else if (tipo == 0x06)
-                            r.Done(0xFD, 0x20, 0, 0);
-                        else
-                            return;
+                        catch (Exception ex)
+                        {
+                            r = new Respuesta();
+                            r.Error(ex.Message);
+                            r.Done(0xFD, 0x02, 0, 0);
+                        }
                         Enviar(red, r.ToArray());
                     }
                 }
