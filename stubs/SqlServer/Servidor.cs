@@ -142,17 +142,15 @@ namespace SqlServer
                 pos += 2 * n + 1;
                 valores.Add(LeerValor(m, ref pos));
             }
+            // sp_executesql trae primero la sentencia y la declaracion de los parametros
+            bool executeSql = procedimiento.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase);
             Dictionary<string, object> parametros = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-            if (procedimiento.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase))
-            {
-                for (int i = 2; i < nombres.Count; i++)
-                    parametros[nombres[i]] = valores[i];
-                motor.Ejecutar((string)valores[0], parametros, r, true);
-                return;
-            }
-            for (int i = 0; i < nombres.Count; i++)
+            for (int i = executeSql ? 2 : 0; i < nombres.Count; i++)
                 parametros[nombres[i]] = valores[i];
-            motor.Procedimiento(procedimiento, parametros, r);
+            if (executeSql)
+                motor.Ejecutar((string)valores[0], parametros, r, true);
+            else
+                motor.Procedimiento(procedimiento, parametros, r);
         }
 
         /// <summary>
