@@ -23,7 +23,7 @@ begin
     order by c.column_id;
 
     set @sql = isnull(@ejecutarCOMO, '') +
-               ' select ' + case when @top200 = 1 then 'top 200 ' else '' end + '* from ' + @tabla +
+               ' select ' + case when @top200 = 1 then 'top 200 ' else '' end + '* from ' + isnull(quotename(parsename(@tabla, 2)) + '.', '') + quotename(parsename(@tabla, 1)) +
                ' where (' + isnull(@condiciones, '1=0') + ')' + isnull(@vigente, '') + isnull(@filtrosAdicionales, '') +
                ' ' + isnull(@orderBy, '') +
                case when isnull(@ejecutarCOMO, '') <> '' then ' revert' else '' end;

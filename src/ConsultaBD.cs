@@ -155,6 +155,19 @@ namespace Util
             {
                 orderBy = string.Empty;
             }
+            //Cada columna del ordenamiento va entre [] y solo admite asc o desc tras ella
+            string[] columnasOrden = orderBy.Replace("order by", "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            for (int i = 0; i < columnasOrden.Length; i++)
+            {
+                string columnaOrden = columnasOrden[i].Trim(), direccion = string.Empty;
+                if (columnaOrden.ToLower().EndsWith(" asc") || columnaOrden.ToLower().EndsWith(" desc"))
+                {
+                    direccion = columnaOrden.Substring(columnaOrden.LastIndexOf(' '));
+                    columnaOrden = columnaOrden.Remove(columnaOrden.LastIndexOf(' '));
+                }
+                columnasOrden[i] = "[" + columnaOrden.Trim().Replace("[", "").Replace("]", "") + "]" + direccion;
+            }
+            orderBy = string.Join(", ", columnasOrden);
 
             string strRevert = string.Empty;
             if (ejecutarCOMO == null)
@@ -214,7 +227,7 @@ namespace Util
                     orderBy = " order by " + orderBy;
                 }
 
-                com.CommandText = ejecutarCOMO + " select " + top200F + " * from " + nombreVista +
+                com.CommandText = ejecutarCOMO + " select " + top200F + " * from [" + nombreVista.Replace("[", "").Replace("]", "").Replace(".", "].[") + "]" +
                                     " where [" + nombreColumnaPK + "]=[" + nombreColumnaPK + "] " +
                                     valorEnColumna + strVigentes + filtroAdicional +
                                     orderBy + strRevert;

@@ -893,7 +893,7 @@ namespace Util
 				return "177";
 			if(letra_patente.Equals("KY"))
 				return "180";
-			if(letra_patente.Equals("LE"))
+			if(letra_patente.Equals("LB"))
 				return "183";
 			if(letra_patente.Equals("LE"))
 				return "186";

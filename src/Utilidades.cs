@@ -271,7 +271,7 @@ namespace Util
             string decimales = "", sufijo = "";
             if (cadena.StartsWith("-"))
             {
-                cadena = cadena.Replace("-", "");
+                cadena = cadena.Substring(1);
                 esNegativo = true;
             }
             //Se separa el sufijo que viene después de un guion  
@@ -494,7 +494,7 @@ namespace Util
                             if (item.OwningColumn == col)
                                 ok = false;
                         }
-                        if (ok && !item.Value.ToString().Equals(""))
+                        if (ok && !Convert.ToString(item.Value).Equals(""))
                         {
                             total += decimal.Parse(item.Value.ToString());
                             if (restar == new decimal(0))
@@ -534,7 +534,7 @@ namespace Util
         {
             decimal converTamano = new decimal(0);
             converTamano = decimal.Parse(tamano);
-            if (!unidadMedida.ToUpper().Equals("KG") | !unidadMedida.ToUpper().Equals("LT"))
+            if (!unidadMedida.ToUpper().Equals("KG") & !unidadMedida.ToUpper().Equals("LT"))
                 foreach (DataRow de in conversiones.Rows)
                 {
                     if (de["Desde"].ToString().ToUpper().Equals(unidadMedida.ToUpper()) & de["Hasta"].ToString().ToUpper().Equals("KG")
@@ -648,7 +648,7 @@ namespace Util
         {
             foreach (DataGridViewRow dgr in data.Rows)
             {
-                if (!bool.Parse(dgr.Cells[nombreColumnaVigente].Value.ToString()))
+                if (!dgr.IsNewRow && !bool.Parse(dgr.Cells[nombreColumnaVigente].Value.ToString()))
                     dgr.DefaultCellStyle.BackColor = color;
             }
         }
@@ -759,7 +759,7 @@ namespace Util
         {
             DateTime fechaRetorno, fechaPrimerEnero;
             fechaPrimerEnero = DateTime.Parse("01-01-" + anio.ToString());
-            fechaPrimerEnero = fechaPrimerEnero.AddDays((semana - 1) * 7);
+            fechaPrimerEnero = fechaPrimerEnero.AddDays(3 + (semana - 1) * 7); //el 4 de enero siempre esta en la semana 01
             fechaRetorno = fechaPrimerEnero;
             string NroSemana;
             int NroSemanadata;

@@ -76,7 +76,7 @@ namespace SqlServer
                             condiciones.Add("[" + rd.GetString(0) + "] like '%' + @buscarTermino + '%'");
                 }
             }
-            string sql = "select " + (true.Equals(p["@top200"]) ? "top 200 " : "") + "* from " + tabla +
+            string sql = "select " + (true.Equals(p["@top200"]) ? "top 200 " : "") + "* from [" + tabla.Replace("[", "").Replace("]", "") + "]" +
                          " where (" + (condiciones.Count > 0 ? string.Join(" or ", condiciones) : "0") + ")" +
                          p["@vigente"] + p["@filtrosAdicionales"] + " " + p["@orderBy"];
             Ejecutar(sql, new Dictionary<string, object> { { "@buscarTermino", p["@buscarTermino"] } }, r, true);

@@ -25,6 +25,7 @@ namespace Util.Tests
                     "insert into Personas(Rut, Nombre, Ciudad, Vigente) values ('11111111-1', 'Juan Soto', 'Talca', 1)," +
                     " ('22222222-2', 'Ana Soto', 'Arica', 0), ('33333333-3', 'Pedro Rojas', 'Soto', 1);" +
                     "create table Numeros(N int);" +
+                    "create table [Ciudades Sur]([Nombre Ciudad] varchar(30)); insert into [Ciudades Sur] values ('Temuco'), ('Valdivia'), ('Osorno');" +
                     "with recursive s(i) as (select 1 union all select i + 1 from s where i < 250) insert into Numeros select i from s", con).ExecuteNonQuery();
             }
         }
@@ -95,6 +96,15 @@ namespace Util.Tests
             Assert.Equal(new[] { "Pedro Rojas", "Juan Soto" }, Columna(tabla, "Nombre"));
             tabla = ConsultaBD.BuscarCualquierColumna("Cualquiera", "soto", null, " and Ciudad <> 'Talca'", "order by Rut", "Personas", null, false, "execute as user = 'lector'", con);
             Assert.Equal(new[] { "Ana Soto", "Pedro Rojas" }, Columna(tabla, "Nombre"));
+        }
+
+        [Fact]
+        public void BuscarConEspaciosEnTablaYOrden()
+        {
+            DataTable tabla = ConsultaBD.BuscarCualquierColumna("Nombre Ciudad", "%o%", null, null, "Nombre Ciudad desc", "Ciudades Sur", "Nombre Ciudad", false, con);
+            Assert.Equal(new[] { "Temuco", "Osorno" }, Columna(tabla, "Nombre Ciudad"));
+            tabla = ConsultaBD.BuscarCualquierColumna("Cualquiera", "o", null, null, "[Nombre Ciudad] asc", "Ciudades Sur", null, false, con);
+            Assert.Equal(new[] { "Osorno", "Temuco" }, Columna(tabla, "Nombre Ciudad"));
         }
 
         [Fact]

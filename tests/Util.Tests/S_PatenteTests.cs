@@ -15,6 +15,10 @@ namespace Util.Tests
             Assert.True(new S_Patente().Validar("aa.12.34,8"));
             // EY1234: "130" + "1234" = 1301234; 4*2 + 3*3 + 2*4 + 1*5 + 0*6 + 3*7 + 1*2 = 53; 53 % 11 = 9; 11 - 9 = 2
             Assert.True(new S_Patente().Validar("EY1234-2"));
+            // LB1234: 1831234; 4*2 + 3*3 + 2*4 + 1*5 + 3*6 + 8*7 + 1*2 = 106; 106 % 11 = 7; 11 - 7 = 4
+            Assert.True(new S_Patente().Validar("LB1234-4"));
+            // LE1234: 1861234; 4*2 + 3*3 + 2*4 + 1*5 + 6*6 + 8*7 + 1*2 = 124; 124 % 11 = 3; 11 - 3 = 8
+            Assert.True(new S_Patente().Validar("LE1234-8"));
         }
 
         [Fact]

@@ -149,6 +149,14 @@ namespace Util.Tests
 
             grilla.Rows[0].Cells[1].Selected = true;
             Assert.Equal(new List<decimal> { 3.5m, 1.17m, 0.5m }, Utilidades.SumarCeldasDataGridView(grilla.SelectedCells, 2));
+
+            // una celda vacia entre numeros no deja fuera su columna
+            grilla.Rows.Add();
+            grilla.Rows.Add("4", "");
+            grilla.ClearSelection();
+            foreach (DataGridViewRow fila in grilla.Rows)
+                fila.Cells[0].Selected = true;
+            Assert.Equal(7.5m, Utilidades.SumarCeldasDataGridView(grilla.SelectedCells, 2)[0]);
         }
 
         [Fact]
@@ -191,7 +199,7 @@ namespace Util.Tests
         [Fact]
         public void BuscarYColorearNoVigentes()
         {
-            DataGridView grilla = Grilla(false, new object[] { "Ana", true }, new object[] { "Luis", false });
+            DataGridView grilla = Grilla(true, new object[] { "Ana", true }, new object[] { "Luis", false });
             Utilidades.BuscarYColorearNoVigentes(grilla, "Vigente", Color.Red);
             Assert.Equal(Color.Empty, grilla.Rows[0].DefaultCellStyle.BackColor);
             Assert.Equal(Color.Red, grilla.Rows[1].DefaultCellStyle.BackColor);
@@ -214,6 +222,9 @@ namespace Util.Tests
             // La semana del lunes 29 de diciembre de 2025 cruza el año: cada año tiene su parte
             Assert.Equal(new DateTime(2026, 1, 1), Utilidades.getPrimerDiaSemana(new DateTime(2026, 1, 2)));
             Assert.Equal(new DateTime(2026, 1, 1), Utilidades.getPrimerDiaSemana(2026, 1));
+            // el 1 de enero de 2021 es viernes: la semana 01 empieza el lunes 4
+            Assert.Equal(new DateTime(2021, 1, 4), Utilidades.getPrimerDiaSemana(2021, 1));
+            Assert.Equal(new DateTime(2021, 1, 18), Utilidades.getPrimerDiaSemana(2021, 3));
             Assert.Equal(new DateTime(2025, 12, 31), Utilidades.getUltimoDiaSemana(new DateTime(2025, 12, 30)));
 
             Assert.Equal(TimeSpan.FromDays(3.5), Utilidades.diferenciaFechas(new DateTime(2026, 1, 1), new DateTime(2026, 1, 4, 12, 0, 0)));
