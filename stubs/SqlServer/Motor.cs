@@ -64,19 +64,19 @@ namespace SqlServer
                 r.Done(0xFE, 0x02, 0, 0);
                 return;
             }
-            string tabla = p["@tabla"].ToString();
+            string tabla = p["@tabla"].ToString().Replace("[", "").Replace("]", "");
             List<string> condiciones = new List<string>();
             lock (conexion)
             {
                 using (SqliteCommand com = new SqliteCommand("select name from pragma_table_info(@tabla)", conexion))
                 {
-                    com.Parameters.AddWithValue("@tabla", tabla.Replace("[", "").Replace("]", ""));
+                    com.Parameters.AddWithValue("@tabla", tabla);
                     using (SqliteDataReader rd = com.ExecuteReader())
                         while (rd.Read())
                             condiciones.Add("[" + rd.GetString(0) + "] like '%' + @buscarTermino + '%'");
                 }
             }
-            string sql = "select " + (true.Equals(p["@top200"]) ? "top 200 " : "") + "* from [" + tabla.Replace("[", "").Replace("]", "") + "]" +
+            string sql = "select " + (true.Equals(p["@top200"]) ? "top 200 " : "") + "* from [" + tabla + "]" +
                          " where (" + (condiciones.Count > 0 ? string.Join(" or ", condiciones) : "0") + ")" +
                          p["@vigente"] + p["@filtrosAdicionales"] + " " + p["@orderBy"];
             Ejecutar(sql, new Dictionary<string, object> { { "@buscarTermino", p["@buscarTermino"] } }, r, true);
