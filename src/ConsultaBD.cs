@@ -48,7 +48,7 @@ namespace Util
         /// <summary>
         /// Retorna un DataTable mediante una sentencia sql CON parametros.
         /// </summary>
-        /// <param name="com">Comando con la sentencia SQL donde los par metros estan
+        /// <param name="com">Comando con la sentencia SQL donde los parámetros estan
         /// del tipo @nomParam, la conexion y los parametros</param>
         /// <returns></returns>
         public static DataTable GetTabla(SqlCommand com)
@@ -75,7 +75,7 @@ namespace Util
         /// <summary>
         /// Retorna un DataSet mediante una sentencia sql CON parametros.
         /// </summary>
-        /// <param name="com">Comando con la sentencia SQL donde los par metros estan
+        /// <param name="com">Comando con la sentencia SQL donde los parámetros estan
         /// del tipo @nomParam, la conexion y los parametros</param>
         /// <returns></returns>
         public static DataSet GetDataSetTablas(SqlCommand com)
@@ -100,7 +100,7 @@ namespace Util
         }
 
         /// <summary>
-        /// M todo general que busca un campo dentro de todas las columnas de una tabla
+        /// Método general que busca un campo dentro de todas las columnas de una tabla
         /// </summary>
         /// <param name="nombreColumnaABuscar">Nombre de la columna dentro de la vista que se desea ciclar para indagar la existencia del termino</param>
         /// <param name="valorEnColumna">Valor cuya existencia se comprueba en la columna</param>

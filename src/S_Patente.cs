@@ -83,7 +83,7 @@ namespace Util
 		/// <summary>
 		/// Maps one plate letter of the newer style to a single digit. Only the letters listed here
 		/// are mapped. Any other input, including a digit or a lower-case letter, returns an empty
-		/// string. Several letters share the same digit (for example B and R do not, but C and R
+		/// string. Several letters share the same digit (for example C and R
 		/// both give "2"), so the mapping cannot be reversed.
 		/// </summary>
 		private string getNumLetrasNueva(string letra_patente)

@@ -13,7 +13,7 @@ namespace Util
         static string separador = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator.ToString();
 
         /// <summary>
-        /// Retorna la representaci n (conversi n binaria) del string entregado.
+        /// Retorna la representación (conversión binaria) del string entregado.
         /// </summary>
         /// <param name="str">String entregado, en un formato encondig Latin1
         /// O con el infaltable ISO-8859-1</param>
@@ -31,7 +31,7 @@ namespace Util
 
         /// <summary>
         /// Retorna un string, en un formato encondig Latin1
-        /// o con el infaltable ISO-8859-1, con la representaci n del
+        /// o con el infaltable ISO-8859-1, con la representación del
         /// campo binario entregado (byte[])
         /// </summary>
         /// <param name="bytes">arreglo de bytes </param>
@@ -666,10 +666,10 @@ namespace Util
         }
 
         /// <summary>
-        /// Retorna el  literal del primer dia del mes ingresado en el a o actual
+        /// Retorna el  literal del primer dia del mes ingresado en el año actual
         /// </summary>
         /// <param name="iMonth">Mes</param>      
-        /// <returns>Primer dia del mes del a o actual</returns>
+        /// <returns>Primer dia del mes del año actual</returns>
         public static DateTime getPrimerDiadelMes(int iMonth)
         {
             DateTime firstDay;
@@ -693,10 +693,10 @@ namespace Util
         }
 
         /// <summary>
-        /// Retorna el  literal del ultimo dia del mes ingresado en el a o actual
+        /// Retorna el  literal del ultimo dia del mes ingresado en el año actual
         /// </summary>
         /// <param name="iMonth">Mes</param>      
-        /// <returns>El utlimo dia del mes del a o actual</returns>
+        /// <returns>El utlimo dia del mes del año actual</returns>
         public static DateTime getUltimoDiadelMes(int iMonth)
         {
             DateTime lastDay;
