@@ -201,11 +201,11 @@ namespace Util
                 if (nombreColumnaABuscar.Contains("+"))
                 {
                     nombreColumnaPK = nombreColumnaPK.Replace("[", "").Replace("]", "");
-                    string[] stringSeparatingChars = nombreColumnaABuscar.Split(new char[] { '+' });
+                    string[] columnasABuscar = nombreColumnaABuscar.Split(new char[] { '+' });
                     string aux = " and (";
-                    foreach (String strTMP in stringSeparatingChars)
+                    foreach (String columna in columnasABuscar)
                     {
-                        aux = aux + "[" + strTMP.Replace("[", "").Replace("]", "") + "] like '%' + @valorEnColumna + '%' or ";
+                        aux = aux + "[" + columna.Replace("[", "").Replace("]", "") + "] like '%' + @valorEnColumna + '%' or ";
                     }
                     aux += ")";
                     valorEnColumna = aux.Replace("or )", ")");

@@ -72,7 +72,7 @@ namespace Util
             DataColumn miDataColumn;
             DataRow miDataRow;
             int iColumns;
-            int iRows;
+            int iColumna;
             foreach (DataGridViewColumn dgc in miDataGrid.Columns)
             {
                 if (dgc.ValueType == null)
@@ -90,9 +90,9 @@ namespace Util
                 if (dgr.Cells[0].Value != null)
                 {
                     miDataRow = miDataTable.NewRow();
-                    for (iRows = 0; iRows <= iColumns - 1; iRows++)
+                    for (iColumna = 0; iColumna <= iColumns - 1; iColumna++)
                     {
-                        miDataRow[iRows] = dgr.Cells[iRows].Value;
+                        miDataRow[iColumna] = dgr.Cells[iColumna].Value;
 
                     }
                     miDataTable.Rows.Add(miDataRow);
@@ -613,11 +613,11 @@ namespace Util
             for (int i = 0; i < origen.Rows.Count; i++)
             {
                 row = (DataGridViewRow)destino.Rows[i].Clone();
-                int ij = 0;
+                int iCelda = 0;
                 foreach (DataGridViewCell dgc in origen.Rows[i].Cells)
                 {
-                    row.Cells[ij].Value = dgc.Value;
-                    ij++;
+                    row.Cells[iCelda].Value = dgc.Value;
+                    iCelda++;
                 }
                 destino.Rows.Add(row);
             }
@@ -757,10 +757,10 @@ namespace Util
         /// <returns></returns>
         public static DateTime getPrimerDiaSemana(int anio, int semana)
         {
-            DateTime fechaRetorno, fechaPrimerEnero;
-            fechaPrimerEnero = DateTime.Parse("01-01-" + anio.ToString());
-            fechaPrimerEnero = fechaPrimerEnero.AddDays(3 + (semana - 1) * 7); //el 4 de enero siempre esta en la semana 01
-            fechaRetorno = fechaPrimerEnero;
+            DateTime fechaRetorno, fechaEnSemana;
+            fechaEnSemana = DateTime.Parse("01-01-" + anio.ToString());
+            fechaEnSemana = fechaEnSemana.AddDays(3 + (semana - 1) * 7); //el 4 de enero siempre esta en la semana 01
+            fechaRetorno = fechaEnSemana;
             string NroSemana;
             int NroSemanadata;
 
@@ -771,9 +771,9 @@ namespace Util
             while (fechaRetorno.DayOfWeek != DayOfWeek.Monday) //si es lunes, no entra!
                 fechaRetorno = fechaRetorno.AddDays(-1);
 
-            DateTime fechaValidacion = fechaPrimerEnero;
+            DateTime fechaValidacion = fechaEnSemana;
 
-            if (fechaPrimerEnero.Month == 1 && fechaPrimerEnero.Day <= 7)//si la semana es la 01, buscamos el jueves y el domingo para saber en que semana estan
+            if (fechaEnSemana.Month == 1 && fechaEnSemana.Day <= 7)//si la semana es la 01, buscamos el jueves y el domingo para saber en que semana estan
             {
                 if (fechaValidacion.DayOfWeek == DayOfWeek.Sunday)//si es domingo retrocedemos hasta llegar al sabado
                     fechaValidacion = fechaValidacion.AddDays(-1);
@@ -788,7 +788,7 @@ namespace Util
                 string NroJue = NroSemanaJueves.ToString();
 
                 if (fechaValidacion.DayOfWeek == DayOfWeek.Thursday && NroSemana == NroJue && fechaValidacion.Day <= 4) //es la semana 01
-                    fechaRetorno = DateTime.Parse("01-01-" + fechaPrimerEnero.Year.ToString());
+                    fechaRetorno = DateTime.Parse("01-01-" + fechaEnSemana.Year.ToString());
             }
 
             return fechaRetorno;
