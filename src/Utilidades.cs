@@ -10,7 +10,7 @@ namespace Util
 {
     public static class Utilidades
     {
-        static string separador = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator.ToString();
+        static string separador = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
 
         /// <summary>
         /// Retorna la representación (conversión binaria) del string entregado.
@@ -277,7 +277,7 @@ namespace Util
             //Se separa el sufijo que viene después de un guion  
             if (cadena.Contains("-"))
             {
-                string[] sufijos = cadena.ToString().Split("-".ToCharArray());
+                string[] sufijos = cadena.Split("-".ToCharArray());
               if(sufijos.GetLength(0)>0)cadena = sufijos[0];
               if (sufijos.GetLength(0) > 1) sufijo = sufijos[1];
             }
@@ -285,7 +285,7 @@ namespace Util
             //Se divide la cadena en 2 valores en caso de ingresar decimales  
             if (cadena.Contains(separador))
             {
-            string[] cadenaTemp = cadena.ToString().Split(separador.ToCharArray());
+            string[] cadenaTemp = cadena.Split(separador.ToCharArray());
            if(cadenaTemp.GetLength(0)>0)cadena = cadenaTemp[0];
            if (cadenaTemp.GetLength(0) > 1) decimales = cadenaTemp[1];
             }
@@ -373,7 +373,7 @@ namespace Util
                 DataRow newRow = outputTable.NewRow();
 
                 // First column is inputTable's Header row's second column
-                newRow[0] = inputTable.Columns[rCount].ColumnName.ToString() + ":";
+                newRow[0] = inputTable.Columns[rCount].ColumnName + ":";
 
                 // Loop through the columns of inputTable
 
@@ -394,7 +394,7 @@ namespace Util
             int espaciador = 0, numeroPorFila = 0, totalColumnas = outputTable.Columns.Count;
 
             numeroPorFila = outputTable.Rows.Count / dividirResultadosEn;
-            if ((decimal)(outputTable.Rows.Count) / (decimal)(dividirResultadosEn) % 1 > 0)
+            if ((decimal)outputTable.Rows.Count / dividirResultadosEn % 1 > 0)
                 numeroPorFila++;
 
             DataTable nuevaDT = new DataTable();
@@ -510,7 +510,7 @@ namespace Util
                 }
 
                 total = decimal.Round(total, redondeo);
-                promedio = decimal.Round((decimal)(total / (decimal)(celdas.Count)), redondeo);
+                promedio = decimal.Round(total / celdas.Count, redondeo);
                 restar = decimal.Round(Math.Abs(restar), redondeo);
             }
             catch
@@ -532,8 +532,7 @@ namespace Util
         /// <returns></returns>
         public static decimal GetTamanoGranel(DataTable conversiones, string tamano, string unidadMedida)
         {
-            decimal converTamano = new decimal(0);
-            converTamano = decimal.Parse(tamano);
+            decimal converTamano = decimal.Parse(tamano);
             if (!unidadMedida.ToUpper().Equals("KG") & !unidadMedida.ToUpper().Equals("LT"))
                 foreach (DataRow de in conversiones.Rows)
                 {
@@ -569,8 +568,7 @@ namespace Util
         /// <returns></returns>
         public static decimal ConvertirUnidadMedida(DataTable conversiones, string cantidadOTamano, string desde, string hasta)
         {
-            decimal converTamano = new decimal(0);
-            converTamano = decimal.Parse(cantidadOTamano);
+            decimal converTamano = decimal.Parse(cantidadOTamano);
             if (!desde.ToUpper().Equals(hasta.ToUpper()))
                 foreach (DataRow de in conversiones.Rows)
                 {
@@ -609,10 +607,9 @@ namespace Util
                 }
             }
 
-            DataGridViewRow row = new DataGridViewRow();
             for (int i = 0; i < origen.Rows.Count; i++)
             {
-                row = (DataGridViewRow)destino.Rows[i].Clone();
+                DataGridViewRow row = (DataGridViewRow)destino.Rows[i].Clone();
                 int iCelda = 0;
                 foreach (DataGridViewCell dgc in origen.Rows[i].Cells)
                 {
@@ -715,13 +712,11 @@ namespace Util
         public static DateTime getPrimerDiaSemana(DateTime fecha)
         {
             DateTime fechaRetorno = fecha;
-            int NroSemanadata;
-            string NroSemana;
+            int NroSemana;
 
 
-            NroSemanadata = System.Globalization.CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(fecha,
+            NroSemana = System.Globalization.CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(fecha,
                 System.Globalization.CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
-            NroSemana = NroSemanadata.ToString();
 
             while (fechaRetorno.DayOfWeek != DayOfWeek.Monday) //si es lunes, no entra!
                 fechaRetorno = fechaRetorno.AddDays(-1);
@@ -740,9 +735,7 @@ namespace Util
                 int NroSemanaJueves = System.Globalization.CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(fechaValidacion,
                    System.Globalization.CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
 
-                string NroJue = NroSemanaJueves.ToString();
-
-                if (fechaValidacion.DayOfWeek == DayOfWeek.Thursday && NroSemana == NroJue && fechaValidacion.Day <= 4) //es la semana 01
+                if (fechaValidacion.DayOfWeek == DayOfWeek.Thursday && NroSemana == NroSemanaJueves && fechaValidacion.Day <= 4) //es la semana 01
                     fechaRetorno = DateTime.Parse("01-01-" + fecha.Year.ToString());
             }
 
@@ -761,12 +754,10 @@ namespace Util
             fechaEnSemana = DateTime.Parse("01-01-" + anio.ToString());
             fechaEnSemana = fechaEnSemana.AddDays(3 + (semana - 1) * 7); //el 4 de enero siempre esta en la semana 01
             fechaRetorno = fechaEnSemana;
-            string NroSemana;
-            int NroSemanadata;
+            int NroSemana;
 
-            NroSemanadata = System.Globalization.CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(fechaRetorno,
+            NroSemana = System.Globalization.CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(fechaRetorno,
                 System.Globalization.CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
-            NroSemana = NroSemanadata.ToString();
 
             while (fechaRetorno.DayOfWeek != DayOfWeek.Monday) //si es lunes, no entra!
                 fechaRetorno = fechaRetorno.AddDays(-1);
@@ -785,9 +776,7 @@ namespace Util
                 int NroSemanaJueves = System.Globalization.CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(fechaValidacion,
                    System.Globalization.CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
 
-                string NroJue = NroSemanaJueves.ToString();
-
-                if (fechaValidacion.DayOfWeek == DayOfWeek.Thursday && NroSemana == NroJue && fechaValidacion.Day <= 4) //es la semana 01
+                if (fechaValidacion.DayOfWeek == DayOfWeek.Thursday && NroSemana == NroSemanaJueves && fechaValidacion.Day <= 4) //es la semana 01
                     fechaRetorno = DateTime.Parse("01-01-" + fechaEnSemana.Year.ToString());
             }
 
@@ -802,22 +791,22 @@ namespace Util
         public static DateTime getUltimoDiaSemana(DateTime fecha)
         {
             DateTime fechaRetorno = fecha;
-            string NroSemana, NroSemanaCompara;
+            int NroSemana, NroSemanaCompara;
 
             while (fechaRetorno.DayOfWeek != DayOfWeek.Sunday) // es Domingo???
                 fechaRetorno = fechaRetorno.AddDays(1);
 
             NroSemana = System.Globalization.CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(fechaRetorno,
-           System.Globalization.CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday).ToString();
+           System.Globalization.CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
 
             NroSemanaCompara = System.Globalization.CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(fecha,
-                System.Globalization.CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday).ToString();
+                System.Globalization.CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
 
             while (NroSemana != NroSemanaCompara)
             {
                 fechaRetorno = fechaRetorno.AddDays(-1);
                 NroSemana = System.Globalization.CultureInfo.CurrentCulture.Calendar.GetWeekOfYear(fechaRetorno,
-           System.Globalization.CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday).ToString();
+           System.Globalization.CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
             }
             return fechaRetorno;
         }
@@ -830,11 +819,7 @@ namespace Util
         /// <returns></returns>
         public static DateTime getUltimoDiaSemana(int anio, int semana)
         {
-            DateTime fechaRetorno;
-            DateTime fechaInicio = getPrimerDiaSemana(anio, semana);
-
-            fechaRetorno = getUltimoDiaSemana(fechaInicio);
-            return fechaRetorno;
+            return getUltimoDiaSemana(getPrimerDiaSemana(anio, semana));
 
         }
         /// <summary>
