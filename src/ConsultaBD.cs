@@ -181,7 +181,7 @@ namespace Util
 
             if (nombreColumnaABuscar.Equals("Cualquiera"))
             {
-                if(orderBy != string.Empty & !orderBy.Contains("order by"))
+                if(orderBy != string.Empty)
                 {
                     orderBy = " order by " + orderBy;
                 }
@@ -222,7 +222,7 @@ namespace Util
                 {
                     top200F = " top 200 ";
                 }
-                if (orderBy != string.Empty & !orderBy.Contains("order by"))
+                if (orderBy != string.Empty)
                 {
                     orderBy = " order by " + orderBy;
                 }
